@@ -10,7 +10,7 @@ namespace CMS.Ecommerce
     /// <summary>
     /// InternalStatusInfo data container class.
     /// </summary>
-	public class InternalStatusInfo
+	public partial class InternalStatusInfo
 	{
 		#region "Variables"
 
