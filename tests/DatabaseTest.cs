@@ -1,7 +1,9 @@
 using System;
+using System.Data;
 using System.IO;
 
 using CMS.DataEngine;
+using Microsoft.Data.Sqlite;
 using Xunit;
 
 // The settings are environment variables of the process, so the tests run one at a time
@@ -43,6 +45,26 @@ namespace CMS.Tests
             }
             row.Insert();
             return (int)row.GetValue(className.Substring(4) + "ID");
+        }
+
+
+        /// <summary>
+        /// Runs SQL straight on the database, for the CMS's own data that no provider reads or
+        /// writes; returns the rows it selects.
+        /// </summary>
+        protected DataTable ExecuteSql(string sql)
+        {
+            using (SqliteConnection cn = new SqliteConnection("Data Source=" + mDatabase + ";Pooling=False"))
+            {
+                cn.Open();
+                using (SqliteCommand cmd = new SqliteCommand(sql, cn))
+                using (SqliteDataReader reader = cmd.ExecuteReader())
+                {
+                    DataTable table = new DataTable();
+                    table.Load(reader);
+                    return table;
+                }
+            }
         }
     }
 }

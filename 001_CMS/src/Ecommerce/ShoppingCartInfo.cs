@@ -631,11 +631,13 @@ namespace CMS.Ecommerce
             {
                 if (this.mTotalTax == NOT_KNOWN)
                 {
+                    // Evaluate the content first: assigning the tables resets the totals
+                    DataTable dtShoppingCartContent = this.ShoppingCartContentTable;
                     this.mTotalTax = 0;
 
-                    if (this.ShoppingCartContentTable != null)
+                    if (dtShoppingCartContent != null)
                     {
-                        foreach(DataRow dr in this.ShoppingCartContentTable.Rows)
+                        foreach(DataRow dr in dtShoppingCartContent.Rows)
                         {
                             double tax = ValidationHelper.GetDouble(dr["Tax"], 0);
                             this.mTotalTax += tax;
