@@ -209,7 +209,9 @@ namespace CMS.Tests
             OrderStatusInfo last = NewOrderStatus("last", "Last", true);
 
             OrderStatusInfoProvider.MoveStatusUp(first.StatusID);
+            Assert.Equal(1, OrderStatusInfoProvider.GetOrderStatusInfo(first.StatusID).StatusOrder);
             OrderStatusInfoProvider.MoveStatusDown(last.StatusID);
+            Assert.Equal(3, OrderStatusInfoProvider.GetOrderStatusInfo(last.StatusID).StatusOrder);
 
             Assert.Equal(new[] { "first", "middle", "last" }, StatusNamesInOrder());
         }
