@@ -244,6 +244,9 @@ namespace CMS.Tests
             Assert.Equal(3, copy.GetSKUInfoFromCartItems(Nails.SKUID).SKUUnits);
             Assert.Equal("Nails", copy.GetSKUInfoFromCartItems(Nails.SKUID).SKUName);
             Assert.Equal(76, copy.TotalPrice);
+            // A cart keeps the rate it was priced with, not the current one
+            cart.ExchangeRate = 3;
+            Assert.Equal(3, RoundTrip(cart).ExchangeRate);
 
             CustomerInfo customer = RoundTrip(Jane);
             Assert.Equal(Jane.CustomerGUID, customer.CustomerGUID);

@@ -517,6 +517,7 @@ namespace CMS.Tests
 
             Assert.Equal("https://pay.example/?amount=76&currency=EUR", PaymentOptionInfoProvider.GetPaymentURL(NewCart()));
             Assert.Equal("", PaymentOptionInfoProvider.ResolveUrlMacros(null, "EUR", 1));
+            Assert.Equal("https://pay.example/Pay?merchant=AB12&amount=76&currency=EUR", PaymentOptionInfoProvider.ResolveUrlMacros("https://pay.example/Pay?merchant=AB12&amount={%Amount%}&currency={%currency%}", "EUR", 76));
 
             Assert.False(PaymentOptionInfoProvider.CheckDependencies(Card.PaymentOptionID));
             PlaceOrder(NewCart());

@@ -104,6 +104,7 @@ namespace CMS.Tests
             SKUInfoProvider.SetSKUInfo(Hammer);
 
             ShoppingCartInfo cart = ShoppingCartInfoProvider.GetShoppingCartInfoFromOrder(order.OrderID);
+            Assert.Contains("<td style=\"text-align: left\">Hammer </td> <td>2 </td> <td>25 </td>", cart.GetInvoice());
 
             SKUInfo hammer = cart.GetSKUInfoFromCartItems(Hammer.SKUID);
             Assert.Equal("Hammer", hammer.SKUName);

@@ -223,8 +223,8 @@ namespace CMS.CMSEcommerce
                 return "";
             }
 
-            url = url.ToLower().Replace("{%amount%}", amount.ToString());
-            url = url.ToLower().Replace("{%currency%}", currencyCode);
+            url = url.Replace("{%amount%}", amount.ToString(), StringComparison.OrdinalIgnoreCase);
+            url = url.Replace("{%currency%}", currencyCode, StringComparison.OrdinalIgnoreCase);
             return url;
         }
 

@@ -791,10 +791,6 @@ namespace CMS.Ecommerce
             this.mDataClass = (DataClass)info.GetValue("ShopCartDataClass", typeof(DataClass));
             this.UserInfoObj = (UserInfo)info.GetValue("UserInfoObj", typeof(UserInfo));
             this.CartItems = (ArrayList)info.GetValue("CartItems", typeof(ArrayList));
-            this.mCurrencyInfoObj = (CurrencyInfo)info.GetValue("CurrencyInfoObj", typeof(CurrencyInfo));
-            this.mCustomerInfoObj = (CustomerInfo)info.GetValue("CustomerInfoObj", typeof(CustomerInfo));
-            this.CountryID = (int)info.GetValue("CountryID", typeof(int));
-            this.ExchangeRate = (double)info.GetValue("ExchangeRate", typeof(double));
             this.OrderId = (int)info.GetValue("OrderId", typeof(int));
             this.ShoppingCartBillingAddressID= (int)info.GetValue("ShoppingCartBillingAddressID", typeof(int));
             this.ShoppingCartCurrencyID = (int)info.GetValue("ShoppingCartCurrencyID", typeof(int));
@@ -808,6 +804,10 @@ namespace CMS.Ecommerce
             this.ShoppingCartShippingAddressID = (int)info.GetValue("ShoppingCartShippingAddressID", typeof(int));
             this.ShoppingCartShippingOptionID = (int)info.GetValue("ShoppingCartShippingOptionID", typeof(int));
             this.ShoppingCartSiteID = (int)info.GetValue("ShoppingCartSiteID", typeof(int));
+            this.mCurrencyInfoObj = (CurrencyInfo)info.GetValue("CurrencyInfoObj", typeof(CurrencyInfo));
+            this.mCustomerInfoObj = (CustomerInfo)info.GetValue("CustomerInfoObj", typeof(CustomerInfo));
+            this.CountryID = (int)info.GetValue("CountryID", typeof(int));
+            this.ExchangeRate = (double)info.GetValue("ExchangeRate", typeof(double));
             this.SiteName = (String)info.GetValue("SiteName", typeof(String));
             this.TotalItemsPrice = (double)info.GetValue("TotalItemsPrice", typeof(double));
             this.TotalItemsPriceDefaultCurrency = (double)info.GetValue("TotalItemsPriceDefaultCurrency", typeof(double));
@@ -1020,11 +1020,11 @@ namespace CMS.Ecommerce
             mailMerge = mailMerge.Replace("##ORDERDATE##", OrderInfoProvider.GetOrderDate(oi));
 
             // creates the product list
-            mailMerge = mailMerge.Replace("##PRODUCTLIST##", OrderInfoProvider.GetProductList(mShoppingCartContentTable, CurrencyInfoObj, (ShoppingCartDiscountCouponID > 0)));
+            mailMerge = mailMerge.Replace("##PRODUCTLIST##", OrderInfoProvider.GetProductList(this.ShoppingCartContentTable, CurrencyInfoObj, (ShoppingCartDiscountCouponID > 0)));
 
             // displays the global recaps
             mailMerge = mailMerge.Replace("##TOTALPRICE##", OrderInfoProvider.GetTotalPrice(this.RoundedTotalPrice, this.CurrencyInfoObj));
-            mailMerge = mailMerge.Replace("##TAXRECAPITULATION##", OrderInfoProvider.GetTaxRecapitulation(mShoppingCartTaxTable, this.CurrencyInfoObj));
+            mailMerge = mailMerge.Replace("##TAXRECAPITULATION##", OrderInfoProvider.GetTaxRecapitulation(this.ShoppingCartTaxTable, this.CurrencyInfoObj));
             mailMerge = mailMerge.Replace("##TOTALSHIPPING##", OrderInfoProvider.GetTotalShipping(this.TotalShipping, this.CurrencyInfoObj));
 
             string organizationId = "";
