@@ -581,18 +581,6 @@ namespace CMS.Tests
         }
 
 
-        private static OrderStatusInfo NewOrderStatus(string name, string displayName, bool enabled)
-        {
-            OrderStatusInfo status = new OrderStatusInfo();
-            status.StatusName = name;
-            status.StatusDisplayName = displayName;
-            status.StatusEnabled = enabled;
-            status.StatusOrder = OrderStatusInfoProvider.GetLastStatusOrder() + 1;
-            OrderStatusInfoProvider.SetOrderStatusInfo(status);
-            return status;
-        }
-
-
         private static CurrencyInfo NewCurrency(string name, string code, string format, int roundTo, bool isMain)
         {
             CurrencyInfo currency = new CurrencyInfo();

@@ -15,8 +15,8 @@ namespace CMS.Tests
         [Fact]
         public void Orders_WithItemsAndStatusHistory_AreSavedReadListedAndDeleted()
         {
-            OrderStatusInfo paid = NewOrderStatus("Paid");
-            OrderStatusInfo shipped = NewOrderStatus("Shipped");
+            OrderStatusInfo paid = NewOrderStatus("paid", "Paid", true);
+            OrderStatusInfo shipped = NewOrderStatus("shipped", "Shipped", true);
             OrderInfo order = PlaceOrder(NewCart());
             order.OrderStatusID = paid.StatusID;
             order.OrderNote = "Leave at the door";
@@ -115,17 +115,6 @@ namespace CMS.Tests
             Assert.Equal(76, cart.TotalPrice);
             Assert.Throws<Exception>(() => OrderInfoProvider.GetInvoice(order.OrderID, SiteID + 1));
             Assert.Null(OrderInfoProvider.GetInvoice(order.OrderID + 1, SiteID));
-        }
-
-
-        private static OrderStatusInfo NewOrderStatus(string name)
-        {
-            OrderStatusInfo status = new OrderStatusInfo();
-            status.StatusName = name;
-            status.StatusDisplayName = name;
-            status.StatusEnabled = true;
-            OrderStatusInfoProvider.SetOrderStatusInfo(status);
-            return status;
         }
     }
 }

@@ -181,6 +181,18 @@ namespace CMS.Tests
         }
 
 
+        protected static OrderStatusInfo NewOrderStatus(string name, string displayName, bool enabled)
+        {
+            OrderStatusInfo status = new OrderStatusInfo();
+            status.StatusName = name;
+            status.StatusDisplayName = displayName;
+            status.StatusEnabled = enabled;
+            status.StatusOrder = OrderStatusInfoProvider.GetLastStatusOrder() + 1;
+            OrderStatusInfoProvider.SetOrderStatusInfo(status);
+            return status;
+        }
+
+
         protected static SKUInfo NewSku(string name, double price)
         {
             SKUInfo sku = new SKUInfo();
