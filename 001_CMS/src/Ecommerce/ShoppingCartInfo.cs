@@ -27,13 +27,13 @@ namespace CMS.Ecommerce
         private ArrayList mCartItems = new ArrayList();
         private DataClass mDataClass = null;
         private int mCountryID = 0;
-        private double mTotalTax = -1.0;
-        private double mTotalItemsPrice = -1.0;
-        private double mTotalItemsPriceDefaultCurrency = -1.0;
-        private double mTotalShipping = -1.0;
+        private double mTotalTax = NOT_KNOWN;
+        private double mTotalItemsPrice = NOT_KNOWN;
+        private double mTotalItemsPriceDefaultCurrency = NOT_KNOWN;
+        private double mTotalShipping = NOT_KNOWN;
         private int mOrderId;
         private CustomerInfo mCustomerInfoObj = null;
-        private double mExchangeRate = -1;
+        private double mExchangeRate = NOT_KNOWN;
         private UserInfo mUserInfoObj = null;
         private CurrencyInfo mCurrencyInfoObj = null;
         private DataTable mShoppingCartContentTable = null;
@@ -253,7 +253,7 @@ namespace CMS.Ecommerce
                 this.mCurrencyInfoObj = null;
                 this.ShoppingCartContentTable = null;
                 this.ShoppingCartTaxTable = null;
-                this.mExchangeRate = -1;
+                this.mExchangeRate = NOT_KNOWN;
             }
         
         }
@@ -481,10 +481,10 @@ namespace CMS.Ecommerce
             set
             {
                 this.mShoppingCartContentTable = value;
-                this.mTotalItemsPrice = -1.0;
-                this.mTotalItemsPriceDefaultCurrency = -1.0;
-                this.mTotalTax = -1.0;
-                this.mTotalShipping = -1.0;
+                this.mTotalItemsPrice = NOT_KNOWN;
+                this.mTotalItemsPriceDefaultCurrency = NOT_KNOWN;
+                this.mTotalTax = NOT_KNOWN;
+                this.mTotalShipping = NOT_KNOWN;
             }
         }
 
@@ -516,9 +516,7 @@ namespace CMS.Ecommerce
         {
             get
             {
-                double totalPrice = this.TotalItemsPrice + this.TotalShipping;
-
-                return totalPrice;
+                return this.TotalItemsPrice + this.TotalShipping;
             }
         }
 
