@@ -374,28 +374,27 @@ namespace CMS.CMSEcommerce
                 // Apply discount coupon
                 if ((dci != null) && dci.IsValid && (dci.DiscountCouponValue > 0) && (DiscountCouponInfoProvider.IsSKUAssignedToDiscountCoupon(sku.SKUID, dci.DiscountCouponID)))
                 {
-                    double discount = 0;
-                    // The variable discount holds the resulting price, not the reduction. Flat
-                    // coupons subtract their value: price 50 with value 10 gives 40. Percentage
-                    // coupons scale the price: price 50 with value 10 gives 50 × 0.9 = 45.
+                    double discountedPrice = 0;
+                    // Flat coupons subtract their value: price 50 with value 10 gives 40.
+                    // Percentage coupons scale the price: price 50 with value 10 gives 50 × 0.9 = 45.
                     if (dci.DiscountCouponIsFlatValue)
                     {
                         // Flat total discount value
-                        discount = sku.SKUPrice - dci.DiscountCouponValue;
+                        discountedPrice = sku.SKUPrice - dci.DiscountCouponValue;
                     }
                     else
                     {
                         // Relative discount value
-                        discount = sku.SKUPrice * (1 - ((double)dci.DiscountCouponValue) / 100);
+                        discountedPrice = sku.SKUPrice * (1 - dci.DiscountCouponValue / 100);
                     }                    
 
                     // A flat coupon larger than the price would go negative, e.g. price 5 with
                     // value 10 gives -5, so the price is clamped to 0.
-                    if (discount < 0)
+                    if (discountedPrice < 0)
                     {
-                        discount = 0;
+                        discountedPrice = 0;
                     }
-                    return discount;
+                    return discountedPrice;
                 }
                 else
                 {
@@ -464,8 +463,8 @@ namespace CMS.CMSEcommerce
                     // Discount amount
                     double discount = itemOriginalPrice - itemApplicableValue;
 
-                    // Amount after discount, used for price after discount column and for basis for evaluating tax
-                    double itemPriceAfterDiscount = itemApplicableValue;
+                    // Amount after discount, to which the item's taxes are added
+                    double itemPriceWithTax = itemApplicableValue;
 
                     // Evaluate tax
                     if (taxView != null)
@@ -479,41 +478,40 @@ namespace CMS.CMSEcommerce
                         {
                             // A missing TaxValue reads as 0 and a missing IsFlatValue as false.
                             double taxRate = ValidationHelper.GetDouble(row["TaxValue"], 0);
-                            // Each tax for all units of the item, converted with the cart's
-                            // exchange rate, is added to the tax table against its tax row.
                             bool isFlat = ValidationHelper.GetBoolean(row["IsFlatValue"], false);
 
                             // Get tax
                             double taxValue = TaxClassInfoProvider.GetTaxValue(itemApplicableValue, taxRate, isFlat);
 
                             // Add tax to price after discount                            
-                            itemPriceAfterDiscount += taxValue;
+                            itemPriceWithTax += taxValue;
 
-                            // Aggregate the tax
+                            // Aggregate the tax: the tax for all units of the item, converted with the
+                            // cart's exchange rate, is added to the tax table against its tax row.
                             ShoppingCartInfo.AddTaxSummary(taxTable, row.Row, ExchangeTableInfoProvider.ApplyExchangeRate(taxValue * sku.SKUUnits, shoppingCart.ExchangeRate));
                         }
                     }
 
                     // Calculate prices for current units count
-                    double price = itemPriceAfterDiscount * sku.SKUUnits;
+                    double price = itemPriceWithTax * sku.SKUUnits;
                     // price is the taxed per-unit price times the units, e.g. discounted price 40
                     // plus taxes of 6 gives 46, and 46 × 3 units = 138 before conversion.
-                    double priceWithoutTax = price;
+                    double priceDefaultCurrency = price;
                     // With the same numbers this is the tax added per unit times the units: (46 −
                     // 40) × 3 = 18.
-                    double totalDiscount = (itemPriceAfterDiscount - itemApplicableValue) * sku.SKUUnits;
+                    double totalTax = (itemPriceWithTax - itemApplicableValue) * sku.SKUUnits;
 
                     // Convert prices;
                     price = ExchangeTableInfoProvider.ApplyExchangeRate(price, shoppingCart.ExchangeRate);
                     // Money amounts are converted with the cart's ExchangeRate just before the row
                     // is built; discount is the per-unit coupon reduction, the original price
                     // minus the discounted price.
-                    totalDiscount = ExchangeTableInfoProvider.ApplyExchangeRate(totalDiscount, shoppingCart.ExchangeRate);
+                    totalTax = ExchangeTableInfoProvider.ApplyExchangeRate(totalTax, shoppingCart.ExchangeRate);
                     discount = ExchangeTableInfoProvider.ApplyExchangeRate(discount, shoppingCart.ExchangeRate);
                     itemOriginalPrice = ExchangeTableInfoProvider.ApplyExchangeRate(itemOriginalPrice, shoppingCart.ExchangeRate);
 
                     // Add item to cart content
-                    DataRow dr = shoppingCart.CreateShoppingCartContentRow(cartTable, sku, itemOriginalPrice, discount, totalDiscount, price, priceWithoutTax);
+                    DataRow dr = shoppingCart.CreateShoppingCartContentRow(cartTable, sku, itemOriginalPrice, discount, totalTax, price, priceDefaultCurrency);
                     // One content row is added per cart item, in CartItems order.
                     cartTable.Rows.Add(dr);
                 }
