@@ -37,9 +37,7 @@ namespace CustomSearchProvider
         public DataSet Search(string siteName, string searchNodePath, string cultureCode, string searchExpression, SearchModeEnum searchMode, bool searchChildNodes, string classNames, bool filterResultsByReadPermission, bool searchOnlyPublished, string whereCondition, string orderBy)
         {
             CMS.SearchProviderSQL.SearchProvider sp = new CMS.SearchProviderSQL.SearchProvider();
-            DataSet resultsDS = sp.Search(siteName, searchNodePath, cultureCode, searchExpression, searchMode, searchChildNodes, classNames, filterResultsByReadPermission, searchOnlyPublished, whereCondition, orderBy);
-            
-            return resultsDS;
+            return sp.Search(siteName, searchNodePath, cultureCode, searchExpression, searchMode, searchChildNodes, classNames, filterResultsByReadPermission, searchOnlyPublished, whereCondition, orderBy);
         }
 
     }

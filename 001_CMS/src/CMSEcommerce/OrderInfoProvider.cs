@@ -412,7 +412,7 @@ namespace CMS.CMSEcommerce
         /// </summary>
         public static DataSet GetOrderList()
         {
-            return GetOrderList((string)null, null);
+            return GetOrderList(null, null);
         }
 
 

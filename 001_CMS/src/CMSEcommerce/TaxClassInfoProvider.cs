@@ -129,8 +129,7 @@ namespace CMS.CMSEcommerce
             parameters[0, 0] = "@TaxClassID";
             parameters[0, 1] = taxClassId;
             
-            DataSet result = cn.ExecuteQuery("ecommerce.taxclass.selectTaxClassCountries", parameters);
-            return result;
+            return cn.ExecuteQuery("ecommerce.taxclass.selectTaxClassCountries", parameters);
         }
 
         #endregion
