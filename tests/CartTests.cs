@@ -13,7 +13,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Jobs 16-18 and 22: the cart in memory, saved carts, pricing and serialization.
+    /// The cart in memory, saved carts, pricing and serialization.
     /// </summary>
     public class CartTests : StoreTest
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Jobs 1-15: the catalogue and the store's settings, through their providers.
+    /// The catalogue and the store's settings, through their providers.
     /// </summary>
     public class CatalogueTests : StoreTest
     {

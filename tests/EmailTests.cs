@@ -9,7 +9,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Jobs 21 and 23: order notifications, sent by the email engine into a pickup folder, with the
+    /// Order notifications, sent by the email engine into a pickup folder, with the
     /// default provider and through CustomEmailProvider.
     /// </summary>
     public class EmailTests : StoreTest

@@ -8,7 +8,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Jobs 19 and 20: orders with their items and status history, and the invoice.
+    /// Orders with their items and status history, and the invoice.
     /// </summary>
     public class OrderTests : StoreTest
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Job 24: document search through CustomSearchProvider, loaded by its type name as the CMS
+    /// Document search through CustomSearchProvider, loaded by its type name as the CMS
     /// loads it.
     /// </summary>
     public class SearchTests : DatabaseTest
